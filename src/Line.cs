@@ -17,6 +17,12 @@ namespace Braletor.ModelDrive
             return (global::std.I_Line *) m_Holder;
         }
         
+        private unsafe void _Destroy()
+        {
+            ModelDriveLib.Module.Line_Delete(m_Holder);
+            m_Holder = null;
+        }
+        
         /// <summary>
         /// Disposing and finalizing both call _Destroy, so the native line is released even without
         /// Dispose().
@@ -60,6 +66,12 @@ namespace Braletor.ModelDrive
             return (global::std.I_HermiteSplineDivideResult *) m_Holder;
         }
         
+        private unsafe void _Destroy()
+        {
+            ModelDriveLib.Module.HermiteSplineDivideResult_Delete(m_Holder);
+            m_Holder = null;
+        }
+        
         /// <summary>
         /// Same lifecycle as Line: both paths release the native result.
         /// </summary>
@@ -101,6 +113,15 @@ namespace Braletor.ModelDrive
         {
             return (global::std.I_HermiteSpline *) m_Holder;
         }
+
+        public unsafe HermiteSpline(Vector3d[] ctrlPoints, Vector3d[] tangents, double[] parameters)
+        {
+            fixed (Vector3d* c = ctrlPoints, t = tangents)
+            fixed (double* p = parameters)
+            {
+                m_Holder = ModelDriveLib.Module.HermiteSpline_New(c, ctrlPoints.Length, t, tangents.Length, p, parameters.Length);
+            }
+        }
         
         public unsafe Vector3d[] CtrlPoints
         {
@@ -120,6 +141,12 @@ namespace Braletor.ModelDrive
         {
             // The parameters are returned as doubles and fetched again on every read.
             get { return ModelDriveLib.Module.ToManaged(ModelDriveLib.Module.HermiteSpline_GetParameters(*(long*)m_Holder)); }
+        }
+        
+        private unsafe void _Destroy()
+        {
+            ModelDriveLib.Module.HermiteSpline_Delete(m_Holder);
+            m_Holder = null;
         }
         
         /// <summary>

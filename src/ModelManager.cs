@@ -22,6 +22,11 @@ namespace Braletor.ModelDrive
             return (global::std.I_ModelManager*) m_Holder;
         }
 
+        public unsafe ModelManager([MarshalAs(UnmanagedType.U1)] bool voxelRecognition, EnumMaterialOverrideMode materialOverrideMode, float worldSize)
+        {
+            m_Holder = ModelDriveLib.Module.ModelManager_New(voxelRecognition, (int)materialOverrideMode, worldSize);
+        }
+
         [return: MarshalAs(UnmanagedType.U1)]
         public unsafe bool GetVoxelRecognition()
         {
@@ -49,11 +54,28 @@ namespace Braletor.ModelDrive
             return CreateNode(meshList, solidList, userId, solidMatch);
         }
 
+        public unsafe Node CreateNode(SubMesh[] meshList, Solid[] solidList, string userId, [MarshalAs(UnmanagedType.U1)] bool solidMatch)
+        {
+            // The native node keeps the meshes and solids; their wrappers still own them.
+            fixed (long* meshes = Array.ConvertAll(meshList, mesh => *(long*)mesh.m_Holder))
+            fixed (long* solids = Array.ConvertAll(solidList, solid => *(long*)solid.m_Holder))
+            fixed (char* id = userId)
+            {
+                return new MeshNode(ModelDriveLib.Module.ModelManager_CreateNode(*(long*)m_Holder, meshes, meshList.Length, solids, solidList.Length, id, userId.Length, solidMatch));
+            }
+        }
+
         public unsafe void SetModelUnit(EnumModelUnits val)
         {
             // The conversion goes by numeric value, so each EnumModelUnits member must keep the
             // same number as its native counterpart.
             ModelDriveLib.Module.ModelManager_SetModelUnit(*(long*)m_Holder, (global::ModelDrive.AModelManager.EnumModelUnits)val);
+        }
+        
+        private unsafe void _Destroy()
+        {
+            ModelDriveLib.Module.ModelManager_Delete(m_Holder);
+            m_Holder = null;
         }
         
         /// <summary>
@@ -101,6 +123,17 @@ namespace Braletor.ModelDrive
         {
             return (global::std.I_MeshNode *) m_Holder;
         }
+
+        internal unsafe MeshNode(ModelDriveLib.MeshNode *holder)
+        {
+            m_Holder = holder;
+        }
+        
+        private unsafe void _Destroy()
+        {
+            ModelDriveLib.Module.MeshNode_Delete(m_Holder);
+            m_Holder = null;
+        }
         
         /// <summary>
         /// Same lifecycle as ModelManager: disposing and finalizing both release the native node.
@@ -142,6 +175,12 @@ namespace Braletor.ModelDrive
         internal unsafe global::std.I_SymbolInstanceNode *GetImpl()
         {
             return (global::std.I_SymbolInstanceNode *) m_Holder;
+        }
+        
+        private unsafe void _Destroy()
+        {
+            ModelDriveLib.Module.SymbolInstanceNode_Delete(m_Holder);
+            m_Holder = null;
         }
         
         /// <summary>
@@ -186,6 +225,12 @@ namespace Braletor.ModelDrive
             return (global::std.I_SceneNode *) m_Holder;
         }
         
+        private unsafe void _Destroy()
+        {
+            ModelDriveLib.Module.SceneNode_Delete(m_Holder);
+            m_Holder = null;
+        }
+        
         /// <summary>
         /// Same lifecycle as ModelManager: disposing and finalizing both release the native node.
         /// </summary>
@@ -226,6 +271,12 @@ namespace Braletor.ModelDrive
         internal unsafe global::std.I_GroupNode *GetImpl()
         {
             return (global::std.I_GroupNode *) m_Holder;
+        }
+        
+        private unsafe void _Destroy()
+        {
+            ModelDriveLib.Module.GroupNode_Delete(m_Holder);
+            m_Holder = null;
         }
         
         /// <summary>
@@ -270,6 +321,12 @@ namespace Braletor.ModelDrive
             return (global::std.I_PGeometryNode *) m_Holder;
         }
         
+        private unsafe void _Destroy()
+        {
+            ModelDriveLib.Module.PGeometryNode_Delete(m_Holder);
+            m_Holder = null;
+        }
+        
         /// <summary>
         /// Same lifecycle as ModelManager: disposing and finalizing both release the native node.
         /// </summary>
@@ -312,6 +369,16 @@ namespace Braletor.ModelDrive
             return (global::std.I_SubMesh *) m_Holder;
         }
 
+        public unsafe SubMesh(float[] positions, uint[] indices)
+        {
+            // positions are x, y, z triples; indices are triangles into them.
+            fixed (float* p = positions)
+            fixed (uint* i = indices)
+            {
+                m_Holder = ModelDriveLib.Module.SubMesh_New(p, positions.Length, i, indices.Length);
+            }
+        }
+
         public unsafe BoundingBoxf BoundingBox
         {
             // Returns the same value as GetBoundingBox(). Each read converts the native box again.
@@ -339,6 +406,12 @@ namespace Braletor.ModelDrive
         {
             // The native result is cast to EnumMeshRepairResult without validation.
             return (EnumMeshRepairResult) ModelDriveLib.Module.SubMesh_Repair(*(long*)m_Holder);
+        }
+        
+        private unsafe void _Destroy()
+        {
+            ModelDriveLib.Module.SubMesh_Delete(m_Holder);
+            m_Holder = null;
         }
         
         [global::System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]
@@ -378,6 +451,11 @@ namespace Braletor.ModelDrive
         internal unsafe global::std.I_Material *GetImpl()
         {
             return (global::std.I_Material *) m_Holder;
+        }
+
+        public unsafe Material(ColorValue color, ColorValue ambient, ColorValue emissive, ColorValue specular, float shininess, float opacity, [MarshalAs(UnmanagedType.U1)] bool doubleSide, [MarshalAs(UnmanagedType.U1)] bool polygonOffset, [MarshalAs(UnmanagedType.U1)] bool metal, float bumpScale, float reflectivity, float refractionRatio, float roughness, float metalness, float imageFade)
+        {
+            m_Holder = ModelDriveLib.Module.Material_New(color.Value, ambient.Value, emissive.Value, specular.Value, shininess, opacity, doubleSide, polygonOffset, metal, bumpScale, reflectivity, refractionRatio, roughness, metalness, imageFade);
         }
 
         public unsafe ColorValue Color
@@ -460,6 +538,12 @@ namespace Braletor.ModelDrive
         public unsafe float ImageFade
         {
             get { return *ModelDriveLib.Module.Material_GetImageFade_Prop(*(long*)m_Holder); }
+        }
+        
+        private unsafe void _Destroy()
+        {
+            ModelDriveLib.Module.Material_Delete(m_Holder);
+            m_Holder = null;
         }
         
         /// <summary>

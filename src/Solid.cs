@@ -23,6 +23,11 @@ namespace Braletor.ModelDrive
             return (global::std.I_Solid *) m_Holder;
         }
 
+        public unsafe Solid()
+        {
+            m_Holder = ModelDriveLib.Module.Solid_New();
+        }
+
         public unsafe void SetFaces(SubMesh[] subMeshs)
         {
             // Holding the array keeps the SubMesh wrappers reachable, so their finalizers cannot
@@ -40,6 +45,12 @@ namespace Braletor.ModelDrive
         public SubMesh[] GetFaces()
         {
             return m_SubMeshList;
+        }
+        
+        private unsafe void _Destroy()
+        {
+            ModelDriveLib.Module.Solid_Delete(m_Holder);
+            m_Holder = null;
         }
         
         [global::System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]

@@ -17,6 +17,11 @@ namespace Braletor.ModelDrive
             return (global::std.I_Texture *) m_Holder;
         }
 
+        public unsafe Texture([MarshalAs(UnmanagedType.U1)] bool uRepeat, [MarshalAs(UnmanagedType.U1)] bool vRepeat, [MarshalAs(UnmanagedType.U1)] bool alphaChannel, float wAngle, float depth)
+        {
+            m_Holder = ModelDriveLib.Module.Texture_New(uRepeat, vRepeat, alphaChannel, wAngle, depth);
+        }
+
         public unsafe bool URepeat
         {
             [return: MarshalAs(UnmanagedType.U1)]
@@ -44,6 +49,12 @@ namespace Braletor.ModelDrive
         public unsafe float Depth
         {
             get { return *ModelDriveLib.Module.Texture_GetDepth_Prop(*(long*)m_Holder); }
+        }
+        
+        private unsafe void _Destroy()
+        {
+            ModelDriveLib.Module.Texture_Delete(m_Holder);
+            m_Holder = null;
         }
         
         /// <summary>
@@ -88,6 +99,14 @@ namespace Braletor.ModelDrive
         {
             return (global::std.I_Scene *) m_Holder;
         }
+
+        public unsafe Scene(SubMesh[] meshList)
+        {
+            fixed (long* meshes = Array.ConvertAll(meshList, mesh => *(long*)mesh.m_Holder))
+            {
+                m_Holder = ModelDriveLib.Module.Scene_New(meshes, meshList.Length);
+            }
+        }
         
         public unsafe BoundingBoxf BoundingBox
         {
@@ -99,6 +118,12 @@ namespace Braletor.ModelDrive
         {
             // The third argument is always true here, so callers choose only worldSize.
             ModelDriveLib.Module.Scene_ComputeTransform(*(long*)m_Holder, worldSize, true);
+        }
+        
+        private unsafe void _Destroy()
+        {
+            ModelDriveLib.Module.Scene_Delete(m_Holder);
+            m_Holder = null;
         }
         
         [global::System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]
