@@ -30,9 +30,17 @@ namespace Braletor.ModelDrive
 
         public unsafe void SetFaces(SubMesh[] subMeshs)
         {
-            // Holding the array keeps the SubMesh wrappers reachable, so their finalizers cannot
-            // release faces this solid still uses. A null array is stored and nothing is added.
-            m_SubMeshList = subMeshs;
+            // Holding the arrays keeps the SubMesh wrappers reachable, so their finalizers cannot
+            // release faces this solid still uses. The native solid keeps the faces of every call,
+            // so a later array is joined to the held one; a null array adds nothing.
+            if (m_SubMeshList == null)
+            {
+                m_SubMeshList = subMeshs;
+            }
+            else if (subMeshs != null)
+            {
+                m_SubMeshList = [.. m_SubMeshList, .. subMeshs];
+            }
             if (subMeshs != null)
             {
                 for (int i = 0; i < subMeshs.Length; i++)

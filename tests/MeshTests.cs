@@ -40,8 +40,9 @@ namespace Braletor.ModelDrive.Tests
 
             solid.SetFaces(faces);
             Assert.Same(faces, solid.GetFaces());
+            solid.SetFaces(new[] { first });
             solid.SetFaces(null);
-            Assert.Null(solid.GetFaces());
+            Assert.Equal(new[] { first, second, first }, solid.GetFaces());
         }
 
         [Fact]
