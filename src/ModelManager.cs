@@ -39,7 +39,7 @@ namespace Braletor.ModelDrive
         {
             // The enum cast does not validate, so an int with no matching EnumMaterialOverrideMode
             // member passes through unchanged.
-            return (EnumMaterialOverrideMode) (*(int*)ModelDriveLib.Module.ModelManager_GetMaterialOverrideMode(*(long*)m_Holder));
+            return (EnumMaterialOverrideMode) (*ModelDriveLib.Module.ModelManager_GetMaterialOverrideMode(*(long*)m_Holder));
         }
 
         public unsafe float GetWorldSize()
@@ -462,22 +462,22 @@ namespace Braletor.ModelDrive
         {
             // The color is read as one int and passed to ColorValue unchanged. Ambient, Emissive
             // and Specular follow the same rule.
-            get { return new ColorValue(*(int*)ModelDriveLib.Module.Material_GetColor_Prop(*(long*)m_Holder)); }
+            get { return new ColorValue(*ModelDriveLib.Module.Material_GetColor_Prop(*(long*)m_Holder)); }
         }
 
         public unsafe ColorValue Ambient
         {
-            get { return new ColorValue(*(int*)ModelDriveLib.Module.Material_GetAmbient_Prop(*(long*)m_Holder)); }
+            get { return new ColorValue(*ModelDriveLib.Module.Material_GetAmbient_Prop(*(long*)m_Holder)); }
         }
 
         public unsafe ColorValue Emissive
         {
-            get { return new ColorValue(*(int*)ModelDriveLib.Module.Material_GetEmissive_Prop(*(long*)m_Holder)); }
+            get { return new ColorValue(*ModelDriveLib.Module.Material_GetEmissive_Prop(*(long*)m_Holder)); }
         }
 
         public unsafe ColorValue Specular
         {
-            get { return new ColorValue(*(int*)ModelDriveLib.Module.Material_GetSpecular_Prop(*(long*)m_Holder)); }
+            get { return new ColorValue(*ModelDriveLib.Module.Material_GetSpecular_Prop(*(long*)m_Holder)); }
         }
 
         public unsafe float Shininess
